@@ -130,7 +130,7 @@ namespace BomberDataTypes
 
         public void InitOptionsParams()
         {
-            Options.Volume = VolumeStates.Enabled;
+            Options.Volume = VolumeStates.ON;
         }
 
         /// <summary>
