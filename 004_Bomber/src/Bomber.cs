@@ -159,7 +159,7 @@ namespace Bomber
 
         public override void SpawnExplosion()
         {
-            BomberAudio.Instance.PlaySoundEffect((int)BomberAudioRef.kBiggerExplosion);
+            BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.crashStartSndEff);
             CurrentBombManager.BeginGraphicalExplosion(this);
         }
 
@@ -324,7 +324,7 @@ namespace Bomber
             set { m_gasButtonNeutralized = value;
                 if (value)
                 {
-                    BomberAudio.Instance.PlaySoundEffect((int)BomberAudioRef.kWarning);
+                    BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.cutGas);
                 }
             }
         }

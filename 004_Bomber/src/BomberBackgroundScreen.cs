@@ -45,8 +45,8 @@ namespace Bomber
 			starRotationAnim = new AnimationFloat(0.0f,
 				6.28f,
 				40000);
-			starRotationAnim.PlayingMode = Animation.PlayMode.loop;
-			starRotationAnim.InterpolationType = Animation.Interpolation.linear;
+			starRotationAnim.PlayingMode = Animation.PlayMode.Loop;
+			starRotationAnim.InterpolationType = Animation.Interpolation.Linear;
 			starRotationAnim.Play();
 
 			backgroundZoomAnim = new AnimationFloat(
@@ -54,8 +54,8 @@ namespace Bomber
 				1.1f, // scale max
 				15000 // time
 				);
-			backgroundZoomAnim.PlayingMode = Animation.PlayMode.loopReverse;
-			backgroundZoomAnim.InterpolationType = Animation.Interpolation.sinus;
+			backgroundZoomAnim.PlayingMode = Animation.PlayMode.PingPong;
+			backgroundZoomAnim.InterpolationType = Animation.Interpolation.Sinus;
 			backgroundZoomAnim.Play();
 
 			// Each bomb has a different range and duration so the four fall out of step.
@@ -85,8 +85,8 @@ namespace Bomber
 			bombAnimList.Add(menuBombAnim4);
 			foreach (AnimationFloat animFloat in bombAnimList)
 			{
-				animFloat.PlayingMode = Animation.PlayMode.play;
-				animFloat.InterpolationType = Animation.Interpolation.linear;
+				animFloat.PlayingMode = Animation.PlayMode.PlayOnce;
+				animFloat.InterpolationType = Animation.Interpolation.Linear;
 				animFloat.Play();
 			}
 
@@ -130,7 +130,7 @@ namespace Bomber
 			{
 				animFloat.update(gameTime.ElapsedGameTime.Milliseconds);
 
-				if (animFloat.Status == Animation.State.end)
+				if (animFloat.Status == Animation.State.End)
 				{
 					// random seed! :-)
 					Random randomGenerator = new Random(gameTime.TotalGameTime.Milliseconds * incrementForRandomGenerator);

@@ -43,6 +43,7 @@ namespace Bomber
 
             // Progression is loaded before the singletons and menus that read it.
             GamerProgression.OnEnteringGame();
+            GameStateManagementGame.SaveAllparamHandler = GamerProgression.OnOptionsChanged;
 
             BomberSingleton.Initialize(GameStateManagementGame.screenManager, Content);
             
@@ -67,7 +68,7 @@ namespace Bomber
            return BomberStorage.Attach(this, false);
         }
 
-        protected override void OnExiting(object sender, System.EventArgs args)
+        protected override void OnExiting(object sender, ExitingEventArgs args)
         {
             base.OnExiting(sender, args);
             GamerProgression.OnExitingGame();        

@@ -8,7 +8,7 @@ using Highscores2;
 namespace Bomber
 {
     /// <summary>
-    /// Rewards are registered in slots indexed by RewardLibrary, and there are 6 slots.
+    /// Rewards are registered in slots indexed by ERewardStatus, and there are 6 slots.
     /// </summary>
     public class BomberRewardsManager : Base.BaseRewardsManager
     {
@@ -23,35 +23,35 @@ namespace Bomber
         {
 
 
-            // The array size must cover every RewardLibrary value passed to RegisterReward below.
+            // The array size must cover every ERewardStatus value passed to RegisterReward below.
             ms_rewardsArray = new BaseRewardItem[6];
             m_msgBackground = a_content.Load<Texture2D>("textures/frontend/rewardMsgBackground");
 
             // fill rewards map
-            RegisterReward((int)RewardLibrary.WarHero, new RewardItemBool("You unlocked the - TRUE HERO - reward !!!",
+            RegisterReward((int)ERewardStatus.WarHero, new RewardItemBool("You unlocked the - TRUE HERO - reward !!!",
                 Color.White, new Point(230, 90), "textures/rewards/reward_disco",
                 "WarHero", "Finish the game with any rank", new Point(514, 128), GamerProgression.ms_gamerProgression.Rewards.WarHero));
 
-            RegisterReward((int)RewardLibrary.General, new RewardItemBool("You unlocked the - GENERAL - reward !!!",
+            RegisterReward((int)ERewardStatus.General, new RewardItemBool("You unlocked the - GENERAL - reward !!!",
                  Color.White, new Point(230, 90), "textures/rewards/reward_general",
                 "General", "Finish the game with the General rank", new Point(550, 411), GamerProgression.ms_gamerProgression.Rewards.General));
 
-            RegisterReward((int)RewardLibrary.Marshal, new RewardItemBool("You unlocked the - MARSHAL - reward !!!",
+            RegisterReward((int)ERewardStatus.Marshal, new RewardItemBool("You unlocked the - MARSHAL - reward !!!",
                 Color.White, new Point(230, 90), "textures/rewards/reward_marshall",
                 "Marshal", "Finish the game with the Marshal rank", new Point(863, 143), GamerProgression.ms_gamerProgression.Rewards.Marshal));
 
-            RegisterReward((int)RewardLibrary.MustacheTrimer, new RewardItemBool("You unlocked the - MUSTACHE GONE - reward !!!",
+            RegisterReward((int)ERewardStatus.MustacheTrimer, new RewardItemBool("You unlocked the - MUSTACHE GONE - reward !!!",
                 Color.White, new Point(230, 90), "textures/rewards/reward_mustache",
                "MustacheTrimer", "Bomb Colonel Fat Mustache", new Point(241, 112), GamerProgression.ms_gamerProgression.Rewards.MustacheTrimer));
 
-            RegisterReward((int)RewardLibrary.BornLeader, new RewardItemBool("You unlocked the - BORN LEADER - reward !!!",
+            RegisterReward((int)ERewardStatus.BornLeader, new RewardItemBool("You unlocked the - BORN LEADER - reward !!!",
 
             Color.White, new Point(230, 90), "textures/rewards/reward_leader",
             "BornLeader", "Enter " + mc_nbScoresToBeLeader + " scores in the local score board", new Point(252, 485), GamerProgression.ms_gamerProgression.Rewards.BornLeader));
 
             // This is the only counted reward; it needs the bomb threshold reached, and each call
             // to BombDropped feeds it.
-            RegisterReward((int)RewardLibrary.BomberMan, new RewardItemInt("You unlocked the - BOMBER MAN - reward !!!",
+            RegisterReward((int)ERewardStatus.BomberMan, new RewardItemInt("You unlocked the - BOMBER MAN - reward !!!",
                 Color.White, new Point(230, 90), "textures/rewards/reward_bomber",
                 "BomberMan", "Drop " + mc_nbBombsToBeBomberMan + " bombs", new Point(248, 315), GamerProgression.ms_gamerProgression.Rewards.BomberMan, mc_nbBombsToBeBomberMan));
 
@@ -75,11 +75,11 @@ namespace Bomber
             ERank currentRank = RankDisplay.GetRank(GamerProgression.ms_gamerProgression.NbStars);
             if (currentRank == ERank.General)
             {
-                ProcessReward((int)RewardLibrary.General);
+                ProcessReward((int)ERewardStatus.General);
             }
             else if (currentRank == ERank.Marshal)
             {
-                ProcessReward((int)RewardLibrary.Marshal);
+                ProcessReward((int)ERewardStatus.Marshal);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Bomber
             {
                 if (a_level == Sequencer.LastLevelIndex())
                 {
-                    ProcessReward((int)RewardLibrary.WarHero);
+                    ProcessReward((int)ERewardStatus.WarHero);
                     
                 }
             }
@@ -99,7 +99,7 @@ namespace Bomber
 
         public void MustacheTrimed()
         {
-            ProcessReward((int)RewardLibrary.MustacheTrimer);
+            ProcessReward((int)ERewardStatus.MustacheTrimer);
         }
 
         public void NewScoreToEnter()
@@ -115,13 +115,13 @@ namespace Bomber
             // new entry is added; 19 stored scores means the new one makes 20.
             if (highscoreList.Length == mc_nbScoresToBeLeader - 1)
             {
-                ProcessReward((int)RewardLibrary.BornLeader);
+                ProcessReward((int)ERewardStatus.BornLeader);
             }           
         }
 
         public void BombDropped()
         {
-            ProcessReward((int)RewardLibrary.BomberMan);
+            ProcessReward((int)ERewardStatus.BomberMan);
         }
 
 

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using System.Xml.Serialization;
 using Base;
-using BooleanDataTypes;
 using BaseDataTypes;
 
 namespace Bomber
@@ -54,12 +53,12 @@ namespace Bomber
             // The hero slides in from x -600 to 32 over 1500 ms, while the background reaches 0 a
             // bit sooner, in 1000 ms.
             heroPositionAnim = new AnimationFloat(-600, 32.0f, 1500);
-            heroPositionAnim.PlayingMode = Animation.PlayMode.PLAY_ONCE;
-            heroPositionAnim.InterpolationType = Animation.Interpolation.EASE_OUT;
+            heroPositionAnim.PlayingMode = Animation.PlayMode.PlayOnce;
+            heroPositionAnim.InterpolationType = Animation.Interpolation.EaseOut;
             heroPositionAnim.Play();
             platBGAnim = new AnimationFloat(-600, 0, 1000);
-            platBGAnim.PlayingMode = Animation.PlayMode.PLAY_ONCE;
-            platBGAnim.InterpolationType = Animation.Interpolation.EASE_OUT;
+            platBGAnim.PlayingMode = Animation.PlayMode.PlayOnce;
+            platBGAnim.InterpolationType = Animation.Interpolation.EaseOut;
             platBGAnim.Play();
             // Create our menu entries.
             MenuEntryIcon nextMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"),

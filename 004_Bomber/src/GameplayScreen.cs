@@ -10,8 +10,6 @@ using PlatformBase;
 using PlatformBaseDataTypes;
 using System;
 using System.Collections.Generic;
-using WindowsBaseDataTypes;
-using WindowsPlatformBaseDataTypes;
 
 namespace Bomber
 {
@@ -474,8 +472,8 @@ namespace Bomber
                 m_bomber.Update(gameTime);
                 m_level.HandleCollision();
 
-                // Any status other than Playing or Over is treated as a successful mission.
-                if (m_bomber.GameStatus != EGameStatus.Playing)
+                // Any status other than Running or Over is treated as a successful mission.
+                if (m_bomber.GameStatus != EGameStatus.Running)
                 {
                     if (m_bomber.GameStatus == EGameStatus.Over)
                     {
@@ -562,11 +560,10 @@ namespace Bomber
                     if (gamePadState.IsButtonDown(Buttons.LeftTrigger) || keyboardState.IsKeyDown(Keys.Space))
                     {
                         CollisionStruct l_collisionStruct = new CollisionStruct();
-                        // The default of 1 is always overwritten by the trigger value, so gas with
-                        // Space alone passes the trigger's current value, which is 0 when no
-                        // gamepad is used.
+                        // Space gives full gas; the trigger alone gives its own value.
                         float magnitude = 1;
-                        magnitude = gamePadState.Triggers.Left;
+                        if (!keyboardState.IsKeyDown(Keys.Space))
+                            magnitude = gamePadState.Triggers.Left;
                         m_level.HandleAPressed(m_bomber, l_collisionStruct, magnitude);
                     }
                 }

@@ -71,31 +71,31 @@ namespace Bomber
             // leaves in characterTex.
             switch (m_params.Character)
             {
-                case TutoCharacter.Carmen:
+                case TutoCharacter.Girl:
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/girl");
                     break;
-                case TutoCharacter.propello_von_pulmann: 
+                case TutoCharacter.Soldier: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/soldier");
                     break;
-                case TutoCharacter.gnaporc: 
+                case TutoCharacter.ennemy_mustache: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/ennemy_mustache");
                     break;
-                case TutoCharacter.gnoumedor: 
+                case TutoCharacter.ennemy_von: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/ennemy_von");
                     break;
-                case TutoCharacter.mekanus: 
+                case TutoCharacter.ennemy_mekanus: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/ennemy_mekanus");
                     break;
-                case TutoCharacter.speedy: 
+                case TutoCharacter.aircraft_speedy: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/aircraft_speedy");
                     break;
-                case TutoCharacter.business: 
+                case TutoCharacter.aircraft_medium: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/aircraft_medium");
                     break;
-                case TutoCharacter.helicopter: 
+                case TutoCharacter.aircraft_helico: 
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/aircraft_helico");
                     break;
-                case TutoCharacter.jetpack:
+                case TutoCharacter.aircraft_jetpack:
                     characterTex = Content.Load<Texture2D>("textures/backgrounds/aircraft_jetpack");
                     break;
             }
@@ -157,7 +157,7 @@ namespace Bomber
         /// </summary>
         protected override void OnCancel(Microsoft.Xna.Framework.PlayerIndex playerIndex)
         {
-            Base.BaseAudio.Instance.PlaySoundEffect((int)AudioDefs.SoundCategories.MenuChangeSelection);
+            Base.BaseAudio.Instance.PlaySoundEffect(Base.BaseAudio.eSoundID.SFX_MenuChangeSelection);
 
             Base.IMenuEntriesLayouter layouter = new Base.GridMenuLayouter(1, 100, 100, BomberLayoutPosition.PauseMenuPos);
             ScreenManager.AddScreen(new PauseMenuScreen(layouter), ControllingPlayer);

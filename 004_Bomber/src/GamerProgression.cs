@@ -84,7 +84,7 @@ namespace Bomber
 
 		public static EMissionStatus update(EMissionStatus a_missionStatus, Bomber a_bomber)
 		{
-			if (a_missionStatus == EMissionStatus.GameOver)
+			if (a_missionStatus == EMissionStatus.Fail)
 			{
 				// Each failed mission costs a star; GameOver is only reported when the count
 				// reaches exactly zero, otherwise the status passes through unchanged.
@@ -136,7 +136,7 @@ namespace Bomber
 
 		public static void UpdateUnlockedRealLevel()
 		{
-			if (Sequencer.SequenceStatus == Sequencer.ESequenceStatus.NotInSequence)
+			if (Sequencer.SequenceStatus == ESequenceStatus.Trial)
 			{
 				return;
 			}

@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Highscores2;
-using Bomber.Controls;
+using Controls;
 namespace Bomber
 {
     /// <summary>

@@ -87,7 +87,7 @@ namespace Bomber
             // Otherwise someone pressed the back button...
             if (input.IsMenuCancel(ControllingPlayer, out playerIndex))
             {
-                BaseAudio.Instance.PlaySoundEffect(SoundDefine.S_CLICK);
+                BaseAudio.Instance.PlaySoundEffect(BaseAudio.eSoundID.SFX_MenuClick);
                 ExitScreen();
             }
         }

@@ -29,7 +29,7 @@ namespace Bomber
 
             hostageScaleAnim = new AnimationFloat(0.5f, 1f, 350);
             hostageScaleAnim.InterpolationType = Animation.Interpolation.Ping;
-            hostageScaleAnim.PlayingMode = Animation.PlayMode.Infinite;
+            hostageScaleAnim.PlayingMode = Animation.PlayMode.Loop;
             hostageScaleAnim.Play();
         }
         private Texture2D hostage01Tex;
@@ -61,7 +61,7 @@ namespace Bomber
             {
                 TintColor = Color.DarkRed;
 
-                BomberAudio.Instance.PlaySoundEffect((int)EBomberSoundSfx.MISSION_FAILED);
+                BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.bombHostages);
                 m_failure = true;
                 // A second crash would play the sound and report the bombing again, because
                 // nothing here checks m_failure first.

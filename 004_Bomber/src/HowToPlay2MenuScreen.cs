@@ -94,7 +94,7 @@ namespace Bomber
             // like those seen in play.
             hostageScaleAnim = new AnimationFloat(0.5f, 1f, 350);
                 hostageScaleAnim.InterpolationType = Animation.Interpolation.Ping;
-                hostageScaleAnim.PlayingMode = Animation.PlayMode.Infinite;
+                hostageScaleAnim.PlayingMode = Animation.PlayMode.Loop;
                 hostageScaleAnim.Play();
 
             // Load tuto text

@@ -22,7 +22,7 @@ namespace Bomber
 
         protected override void PlaySelectionSound()
         {
-            BomberAudio.Instance.PlaySoundEffect(SoundDefine.S_LOCK);
+            BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.menuLockedLevelSelect);
         }
     }
 
@@ -39,7 +39,7 @@ namespace Bomber
             : base(a_layouter)
         {
             // In demo mode the title warns that unlocking is disabled.
-            if (Sequencer.SequenceStatus == Sequencer.SequenceStatusValue.Demo)
+            if (Sequencer.SequenceStatus == ESequenceStatus.Trial)
             {
                 m_titleText = "Select start mission (unlock feature disabled in demo):";
             }
@@ -64,7 +64,7 @@ namespace Bomber
 
                 bool missionLocked = false;
                 {
-                    if (Sequencer.SequenceStatus == Sequencer.SequenceStatusValue.Demo)
+                    if (Sequencer.SequenceStatus == ESequenceStatus.Trial)
                     {
                         // In demo mode only mission 1 is playable.
                         missionLocked = (i == 1) ? false : true;

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Base;
 using BomberDataTypes;
 using BaseDataTypes;
-using BooleanDataTypes;
 using PlatformBase;
 
 

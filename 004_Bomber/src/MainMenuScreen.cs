@@ -155,7 +155,7 @@ namespace Bomber
         /// </summary>
         protected override void OnCancel(PlayerIndex playerIndex)
         {
-            BaseAudio.Instance.PlaySoundEffect((int)EBomberSoundSfx.SCREEN_CANCEL);
+            BaseAudio.Instance.PlaySoundEffect(BaseAudio.eSoundID.SFX_MenuCancel);
             // Escape or back does not quit directly. The game exits only when this box is
             // accepted.
             const string message = "Retire now ?!!";

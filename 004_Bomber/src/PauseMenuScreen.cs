@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input;
 using System.Xml.Serialization;
 using Base;
 using BaseDataTypes;
-using BooleanDataTypes;
 using Bomber;
 
 
@@ -40,7 +39,7 @@ namespace Bomber
         {
             base.LoadContent();
             // Create our menu entries.
-            SpriteFont currentFont = this.Content.Load<SpriteFont>("textures/frontend/armyfont");
+            SpriteFont currentFont = this.Content.Load<SpriteFont>("armyFONT");
             MenuEntryText resumeGameMenuEntry = new MenuEntryText("Resume Game", currentFont, 22);
             musicMenuEntry = new MusicMenuEntry(currentFont, 22);
             MenuEntryText quitGameMenuEntry = new MenuEntryText("Save and Quit", currentFont, 22);

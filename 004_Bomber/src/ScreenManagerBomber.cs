@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Storage;
 
 using Base;
 
@@ -91,8 +90,8 @@ namespace Bomber
             m_contentList.Add(content.Load<Texture2D>("textures/sprites/landscape/rock_02"));
             m_contentList.Add(content.Load<Texture2D>("textures/sprites/landscape/base_02"));
             m_contentList.Add(content.Load<Texture2D>("textures/sprites/landscape/ground_02"));
-            m_contentList.Add(content.Load<Texture2D>("textures/sprites/Target/targetTruck2"));
-            m_contentList.Add(content.Load<Texture2D>("textures/sprites/Target/targetTruck2_COL"));
+            m_contentList.Add(content.Load<Texture2D>("textures/sprites/target/targetTruck2"));
+            m_contentList.Add(content.Load<Texture2D>("textures/sprites/target/targetTruck2_COL"));
         }
 
         //--------------------------------------------

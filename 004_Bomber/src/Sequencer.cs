@@ -1,6 +1,5 @@
 using System;
 
-using Object=PlatformBase.Object;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -239,7 +238,7 @@ namespace Bomber
         {
             ms_isEndMissionScreen = false;
             // On failure the Level is unchanged, so Run replays the same step.
-            if (a_MissionStatus == EMissionStatus.Failure || a_MissionStatus == EMissionStatus.Success)
+            if (a_MissionStatus == EMissionStatus.Fail || a_MissionStatus == EMissionStatus.Success)
                 Run(a_screenManager, a_controllingPlayer);
             else if (a_MissionStatus == EMissionStatus.GameOver)
             {

@@ -27,8 +27,8 @@ namespace Bomber
             // Scale runs between 1 and 0.2 over 1000 ms, then ping-pongs back, so the inner marker
             // pulses continuously.
             targetScaleAnim = new Base.AnimationFloat(1f, 0.2f, 1000);
-            targetScaleAnim.InterpolationType = Base.Animation.Interpolation.I_Linear;
-            targetScaleAnim.PlayingMode = Base.Animation.PlayMode.PM_PingPong;
+            targetScaleAnim.InterpolationType = Base.Animation.Interpolation.Linear;
+            targetScaleAnim.PlayingMode = Base.Animation.PlayMode.PingPong;
             targetScaleAnim.Play();
 		}
 

@@ -87,9 +87,9 @@ namespace Bomber
             int randSeed = (int)(m_bomber.LocalPosition.X + m_bomber.LocalPosition.Y);
             System.Random r = new System.Random(randSeed);
             int nbTarget = 12;
-            // Picks one of 13 sounds, from kBuilding1 up to kBuilding1+12, because Next's upper
+            // Picks one of 13 sounds, from foxie_allright up to foxie_allright+12, because Next's upper
             // bound is exclusive.
-            BomberAudio.Instance.PlaySoundEffect((int)BomberAudioRef.kBuilding1 + r.Next(nbTarget+1));
+            BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.foxie_allright + r.Next(nbTarget+1));
 
             // Destroying the last target pauses time and starts the bomber's success fly-away.
             if (m_targetDictionnary.Count == 0)
