@@ -36,9 +36,8 @@ namespace Bomber
         {
             BomberSingleton.RewardsManager.BombDropped();
 
-            // Expects the bomber to use the physics updater; any other updater makes this cast
-            // null.
-            LinearPositionUpdaterVPhysicsBomber bomberPU = CurrentBomber.PositionUpdater as LinearPositionUpdaterVPhysicsBomber;
+            // Each of the three bomber updaters is a linear one.
+            LinearPositionUpdater bomberPU = CurrentBomber.PositionUpdater as LinearPositionUpdater;
             float bomberHSpeed = bomberPU.Speed * bomberPU.Dir.X;
             // A bomber flying left makes the bomb spawn facing left.
             bool spawnOnLeft = (bomberHSpeed < 0.0f);
