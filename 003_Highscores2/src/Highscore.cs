@@ -36,7 +36,7 @@ namespace Highscores2
             get { return m_gamertag; }
         }
 
-        public string Gametype
+        internal string Gametype
         {
             get { return m_gametype; }
         }
