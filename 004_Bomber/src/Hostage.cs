@@ -112,7 +112,7 @@ namespace Bomber
             Vector2 origin2 = new Vector2(PictureTex.Width / 2, PictureTex.Height / 2);
 
             Rectangle windowSpriteRectangle = new Rectangle();
-            a_displayWindow.TransformSpriteRectangle(OffsetedSpriteRectangle, ref windowSpriteRectangle, false);
+            a_displayWindow.TransformSpriteRectangle(OffsetedSpriteRectangle, out windowSpriteRectangle, false);
 
             Vector2 windowOrigin = new Vector2(windowSpriteRectangle.X + windowSpriteRectangle.Width * 0.5f,
                 windowSpriteRectangle.Y + windowSpriteRectangle.Height * 0.5f);
