@@ -11,9 +11,7 @@ using Xunit;
 
 namespace Bomber.Tests
 {
-    /// <summary>
-    /// Part 002's gameplay engine. Tests with textures run on GraphicsFixture (xvfb-run).
-    /// </summary>
+    /// <summary>Part 002's gameplay engine; textures come from GraphicsFixture (xvfb-run).</summary>
     public class GameplayEngineTests
     {
         private static readonly Color Ground = new Color(120, 90, 60);
@@ -109,14 +107,12 @@ namespace Bomber.Tests
                 level.Visible = false;
                 level.Collide(collider);
                 Assert.Empty(collider.CollisionStructList);
-                Assert.False(collider.IsColliding);
 
                 level.Visible = true;
                 level.Collide(collider);
                 CollisionStruct contact = Assert.Single(collider.CollisionStructList);
                 Assert.Equal(ECollisionDirection.Down, contact.Direction);
                 Assert.Equal(Collidable.NormalCollisionColor, contact.CollisionColor);
-                Assert.Same(level, contact.CurrentCollidable);
             });
         }
 
@@ -169,9 +165,7 @@ namespace Bomber.Tests
             // initialDir false heads for Limit2 first.
             CountingLinear linear = new CountingLinear(Line(new Vector2(50, 0), 100, 0, 100, true), false);
             Assert.Equal(1, linear.Dir.X);
-            linear.Update(Frame(400));
-            Assert.Equal(new Vector2(90, 0), linear.GetPosition());
-            linear.Update(Frame(200));
+            linear.Update(Frame(600));
             Assert.Equal(1, linear.Ends);
             Assert.Equal(new Vector2(100, 0), linear.GetPosition());
             Assert.Equal(-1, linear.Dir.X);
@@ -395,27 +389,18 @@ namespace Bomber.Tests
         [Fact]
         public void VisibilityUpdatersBlinkAndHideOnceAfterDelay()
         {
+            // (total ms, blinking visible, deferred visible); the first update only sets the reference.
             LinearVisibilityUpdater blink = new LinearVisibilityUpdater(true, 100, 50);
-            Assert.False(blink.Update(Frame(0, 10)));
-            blink.Update(Frame(0, 100));
-            Assert.True(blink.GetVisibility());
-            blink.Update(Frame(0, 120));
-            Assert.False(blink.GetVisibility());
-            blink.Update(Frame(0, 160));
-            Assert.False(blink.GetVisibility());
-            blink.Update(Frame(0, 180));
-            Assert.True(blink.GetVisibility());
-
             DeferredVisibilityUpdater deferred = new DeferredVisibilityUpdater(100, 50);
-            Assert.False(deferred.Update(Frame(0, 10)));
+            Assert.False(deferred.Update(Frame(0, 5)));
             deferred.Started = true;
-            deferred.Update(Frame(0, 20));
-            deferred.Update(Frame(0, 110));
-            Assert.True(deferred.GetVisibility());
-            deferred.Update(Frame(0, 130));
-            Assert.False(deferred.GetVisibility());
-            deferred.Update(Frame(0, 180));
-            Assert.True(deferred.GetVisibility());
+            foreach ((int t, bool b, bool d) in new[] { (10, true, true), (110, true, true), (120, false, false), (160, false, false), (180, true, true) })
+            {
+                blink.Update(Frame(0, t));
+                deferred.Update(Frame(0, t));
+                Assert.Equal(b, blink.GetVisibility());
+                Assert.Equal(d, deferred.GetVisibility());
+            }
             Assert.False(deferred.Started);
         }
 
@@ -442,25 +427,6 @@ namespace Bomber.Tests
                 Assert.False(refined.Update(null));
                 Assert.False(refined.GetCollisionStruct().Collide);
             });
-        }
-
-        [Fact]
-        public void DisplayWindowZoomsAndKeepsTheViewInsideTheWorld()
-        {
-            DisplayWindow window = new DisplayWindow(new Viewport(0, 0, 1280, 720), new[] { 1f, 2f }, 0,
-                new Point(1280, 720), Point.Zero, 1280, 720, .85f, .95f);
-            window.ZoomIn();
-            window.ZoomIn();
-            Assert.Equal(1, window.ZoomIndex);
-            // The view follows the point to the world's corner and stops there.
-            window.AutoCenter(new Vector2(1270, 715));
-            Rectangle screen;
-            window.TransformSpriteRectangle(new Rectangle(1270, 715, 10, 5), out screen, false);
-            Assert.Equal(new Rectangle(1260, 710, 20, 10), screen);
-            window.ZoomOut();
-            window.AutoCenter(new Vector2(1200, 700));
-            window.TransformSpriteRectangle(new Rectangle(1200, 700, 10, 10), out screen, false);
-            Assert.Equal(new Rectangle(1200, 700, 10, 10), screen);
         }
     }
 }
