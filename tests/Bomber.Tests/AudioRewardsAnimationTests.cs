@@ -179,7 +179,7 @@ namespace Bomber.Tests
         }
     }
 
-    [Collection("DataFolder")]
+    [Collection("Storage")]
     public class SerializerTests
     {
         [Fact]
@@ -208,6 +208,7 @@ namespace Bomber.Tests
             Assert.Null(serializer.Deserialize(typeof(BunkerBusterData), "BunkerBusterData", "BunkerBuster.dat"));
             Assert.Equal(recorded + 1, ExceptionHandler.ExceptionInfos.Count);
             ExceptionHandler.StoreExceptionInfos = false;
+            Environment.SetEnvironmentVariable("BOMBER_DATA_DIR", null);
             Directory.Delete(dataDir, true);
         }
     }
