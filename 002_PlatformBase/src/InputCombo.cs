@@ -27,30 +27,21 @@ namespace Base
         {
             GamePadState current = a_input.CurrentGamePadStates[a_player];
             GamePadState last = a_input.LastGamePadStates[a_player];
-            GamePadState expected = m_code[m_step];
 
             bool anyNewPress = false;
-            bool match = true;
             foreach (Buttons button in ms_allButtons)
             {
-                if (button == Buttons.None)
-                    continue;
-                bool newPress = current.IsButtonDown(button) && last.IsButtonUp(button);
-                anyNewPress |= newPress;
-                if (newPress != expected.IsButtonDown(button))
-                {
-                    match = false;
-                }
+                anyNewPress |= button != Buttons.None && current.IsButtonDown(button) && last.IsButtonUp(button);
             }
-
             if (!anyNewPress)
             {
                 return false;
             }
 
-            if (!match)
+            if (!IsStepPressed(m_code[m_step], current, last))
             {
-                m_step = 0;
+                // Start over; the wrong press may itself begin the code.
+                m_step = IsStepPressed(m_code[0], current, last) ? 1 : 0;
                 return false;
             }
 
@@ -61,6 +52,23 @@ namespace Base
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// True when the buttons newly pressed are exactly the step's buttons.
+        /// </summary>
+        static bool IsStepPressed(GamePadState a_step, GamePadState a_current, GamePadState a_last)
+        {
+            foreach (Buttons button in ms_allButtons)
+            {
+                if (button == Buttons.None)
+                    continue;
+
+                bool newPress = a_current.IsButtonDown(button) && a_last.IsButtonUp(button);
+                if (newPress != a_step.IsButtonDown(button))
+                    return false;
+            }
+            return true;
         }
     }
 }
