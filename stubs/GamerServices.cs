@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Xna.Framework.GamerServices (Xbox profile sign-in and marketplace), which
 // MonoGame lacks. One profile is signed in on PlayerIndex.One, named by env BOMBER_GAMERTAG (default
 // "Player"), allowed online play and purchases. The marketplace answers unpaid: IsTrialMode stays true
-// and ShowMarketplace changes nothing; only a test's own call may unlock the full game.
+// and ShowMarketplace changes nothing; only a test's own call may switch to the full game and back.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -25,11 +25,11 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         /// <summary>
-        /// For tests only: acts as if the game had been bought.
+        /// For tests only: true acts as if the game had been bought, false goes back to the trial.
         /// </summary>
-        public static void UnlockFullGameForTest()
+        public static void SetFullGameForTest(bool a_full)
         {
-            ms_fullGameUnlocked = true;
+            ms_fullGameUnlocked = a_full;
         }
     }
 
