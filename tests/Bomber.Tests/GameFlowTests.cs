@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using PlatformBase;
 using Xunit;
-using Keys = Microsoft.Xna.Framework.Input.Keys;
 
 namespace Bomber.Tests
 {
@@ -29,6 +28,7 @@ namespace Bomber.Tests
         static readonly GameTime ms_frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1.0 / 30));
         readonly string m_data = Path.Combine(Path.GetTempPath(), "bomber-flow-" + Guid.NewGuid());
         BomberGameStateManagementGame m_game;
+        static int ms_frames;
 
         public GameFlowTests()
         {
@@ -82,7 +82,8 @@ namespace Bomber.Tests
         }
 
         /// <summary>
-        /// Steps frames; a_input, when given, is read by the focused screen each frame.
+        /// Steps frames; a_input, when given, is read by the focused screen each frame. A level is
+        /// drawn every 10th frame only (software GL is slow), as a game running late skips draws.
         /// </summary>
         static void Frames(int a_count, Func<InputState> a_input = null)
         {
@@ -94,7 +95,8 @@ namespace Bomber.Tests
                     manager.Update(ms_frame);
                     if (a_input != null)
                         Focused.HandleInput(a_input());
-                    manager.Draw(ms_frame);
+                    if (!(Focused is GameplayScreen) || ++ms_frames % 10 == 0)
+                        manager.Draw(ms_frame);
                     FrameworkDispatcher.Update();
                 }
             });
@@ -401,6 +403,14 @@ namespace Bomber.Tests
         [Fact]
         public void TheFullGameEndsInVictoryWithItsRewardsOnlyOnceBought()
         {
+            // In the trial, a full game's progress is dropped and mission 1 is the only way in.
+            SaveBeforeStart(62, 6, EMarketStatus.FREE_RUN);
+            StartGame();
+            WaitFor("MainMenuScreen");
+            Press(Keys.Enter);
+            WaitFor("LevelSelectionScreen");
+            Assert.Equal((ESequenceStatus.Trial, 0, 4), (Sequencer.SequenceStatus, Progress.Level, Progress.NbStars));
+
             Guide.SetFullGameForTest(true);
             SaveBeforeStart(62, 6, EMarketStatus.FREE_RUN);
             StartGame();

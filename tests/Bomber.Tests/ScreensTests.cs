@@ -35,7 +35,8 @@ namespace Bomber.Tests
 
             public void Dispose()
             {
-                Game.Dispose();
+                // The game is not disposed: that shuts SDL and the sound system down for the
+                // whole test process.
                 Directory.Delete(m_root, true);
             }
 
