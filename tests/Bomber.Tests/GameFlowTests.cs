@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -30,6 +31,12 @@ namespace Bomber.Tests
         BomberGameStateManagementGame m_game;
         static int ms_frames;
 
+        /// <summary>
+        /// Every game made stays referenced: disposing or finalizing a game releases SDL and GL
+        /// state the games share.
+        /// </summary>
+        static readonly List<BomberGameStateManagementGame> ms_games = new List<BomberGameStateManagementGame>();
+
         public GameFlowTests()
         {
             Directory.CreateDirectory(m_data);
@@ -38,7 +45,6 @@ namespace Bomber.Tests
 
         public void Dispose()
         {
-            // Games are not disposed: disposing one shuts SDL down for the other games.
             Guide.SetFullGameForTest(false);
             Environment.SetEnvironmentVariable("BOMBER_DATA_DIR", null);
             Directory.Delete(m_data, true);
@@ -56,6 +62,7 @@ namespace Bomber.Tests
             On(() =>
             {
                 m_game = new BomberGameStateManagementGame();
+                ms_games.Add(m_game);
                 m_game.RunOneFrame();
             });
         }
@@ -211,7 +218,7 @@ namespace Bomber.Tests
         #endregion
 
         [Fact]
-        public void TheGameStartsOnTheMainMenuOverItsBackgroundWithTheTitleMusic()
+        public void TheGameStartsOnTheMainMenuWhoseEntriesOpenTheirScreens()
         {
             StartGame();
             Frames(30);
@@ -219,6 +226,19 @@ namespace Bomber.Tests
             Assert.Equal(ScreenState.Active, Focused.ScreenState);
             Assert.True(BaseAudio.MediaPlayerIsPlaying(BaseMusics.Theme1));
             Assert.Equal(ESequenceStatus.Trial, Sequencer.SequenceStatus);
+
+            // Each entry after Play opens its screen, which Escape leaves.
+            foreach (string screen in new[] { "ScoresMenuScreen", "AwardsMenuScreen", "HowToPlayMenuScreen", "OptionsMenuScreen", "EldanexMenuScreen" })
+            {
+                Press(Keys.Right, Keys.Enter);
+                WaitFor(screen);
+                Press(Keys.Escape);
+                WaitFor("MainMenuScreen");
+            }
+            // The last one opens the store, which answers unpaid.
+            Press(Keys.Right, Keys.Enter);
+            Assert.Equal("MainMenuScreen", WaitFor("MainMenuScreen").GetType().Name);
+            Assert.True(GameStateManagementGame.IsTrialMode());
 
             // Escape asks before retiring.
             Press(Keys.Escape);
@@ -233,7 +253,8 @@ namespace Bomber.Tests
             Press(Keys.Enter);
             GameScreen select = WaitFor("LevelSelectionScreen");
             Assert.Equal("Select start mission (unlock feature disabled in demo):", Field<string>(select, "m_titleText"));
-            Assert.Equal(32, Field<System.Collections.Generic.List<MenuEntry>>(select, "m_menuEntries").Count(e => e.GetType().Name == "MenuEntryIconLevelLocked") + 1);
+            Assert.Equal(new[] { "MenuEntryIconWithText" }.Concat(Enumerable.Repeat("MenuEntryIconLevelLocked", 31)),
+                Field<List<MenuEntry>>(select, "m_menuEntries").Select(e => e.GetType().Name));
 
             // The lock sound is the last of the game's 26 sounds: a sound list without it makes
             // playing it throw, and only playing it.

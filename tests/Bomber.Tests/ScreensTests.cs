@@ -17,7 +17,9 @@ namespace Bomber.Tests
     {
         public class GameFixture : IDisposable
         {
-            public readonly Game Game = new Game();
+            // The run's one hidden game: a second MonoGame game made or dropped off the graphics
+            // thread takes SDL and the sound system down, or crashes the process, for every test.
+            public readonly Game Game = GraphicsFixture.Instance.Game;
             readonly string m_root = Path.Combine(Path.GetTempPath(), "bomber-menu-" + Guid.NewGuid());
 
             public GameFixture()
@@ -35,8 +37,6 @@ namespace Bomber.Tests
 
             public void Dispose()
             {
-                // The game is not disposed: that shuts SDL and the sound system down for the
-                // whole test process.
                 Directory.Delete(m_root, true);
             }
 
