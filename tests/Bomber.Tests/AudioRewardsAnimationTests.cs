@@ -219,32 +219,16 @@ namespace Bomber.Tests
         public void SoundIdOutsideTheListIsAnError()
         {
             // Needs OpenAL; without a sound card run with ALSOFT_DRIVERS=null.
-            string root = Path.Combine(Path.GetTempPath(), "bomber-audio-" + Guid.NewGuid());
-            Directory.CreateDirectory(root);
-            WriteSilentWave(Path.Combine(root, "beep.wav"));
-            ContentManager content = new ContentManager(new GameServiceContainer(), root);
+            ContentManager content = new ContentManager(new GameServiceContainer(), "Content");
 
             AudioInst audio = new AudioInst();
-            audio.Initialize(content, null, new[] { "beep" });
+            audio.Initialize(content, null, new[] { "audio/waves/sounds/menu/click" });
             audio.PlaySoundEffect(0);
             Assert.ThrowsAny<IndexOutOfRangeException>(() => audio.PlaySoundEffect(1));
 
             AudioInst musicOnly = new AudioInst();
             musicOnly.Initialize(content, null, null);
             Assert.ThrowsAny<IndexOutOfRangeException>(() => musicOnly.PlaySoundEffect(BaseAudio.eSoundID.SFX_SilderMenu));
-            Directory.Delete(root, true);
-        }
-
-        static void WriteSilentWave(string a_path)
-        {
-            const int rate = 22050, samples = 2205;
-            using (BinaryWriter w = new BinaryWriter(File.Create(a_path)))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + samples * 2); w.Write("WAVE".ToCharArray());
-                w.Write("fmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
-                w.Write("data".ToCharArray()); w.Write(samples * 2); w.Write(new byte[samples * 2]);
-            }
         }
     }
 }

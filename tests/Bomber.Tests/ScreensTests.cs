@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Base;
 using Microsoft.Xna.Framework;
@@ -15,41 +14,16 @@ namespace Bomber.Tests
     /// </summary>
     public class ScreensTests : IClassFixture<ScreensTests.GameFixture>
     {
-        public class GameFixture : IDisposable
+        public class GameFixture
         {
             // The run's one hidden game: a second MonoGame game made or dropped off the graphics
             // thread takes SDL and the sound system down, or crashes the process, for every test.
             public readonly Game Game = GraphicsFixture.Instance.Game;
-            readonly string m_root = Path.Combine(Path.GetTempPath(), "bomber-menu-" + Guid.NewGuid());
 
             public GameFixture()
             {
-                // The menu sounds, silent, in BaseAudio.eSoundID order.
-                string[] names = { "slider", "select", "cancel", "click", "changeSelection" };
-                Directory.CreateDirectory(m_root);
-                foreach (string name in names)
-                {
-                    WriteSilentWave(Path.Combine(m_root, name + ".wav"));
-                }
-                BaseAudio.Instance = new AudioInst();
-                BaseAudio.Instance.Initialize(new ContentManager(Game.Services, m_root), null, names);
-            }
-
-            public void Dispose()
-            {
-                Directory.Delete(m_root, true);
-            }
-
-            static void WriteSilentWave(string a_path)
-            {
-                const int rate = 22050, samples = 64;
-                using (BinaryWriter w = new BinaryWriter(File.Create(a_path)))
-                {
-                    w.Write("RIFF".ToCharArray()); w.Write(36 + samples * 2); w.Write("WAVE".ToCharArray());
-                    w.Write("fmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                    w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
-                    w.Write("data".ToCharArray()); w.Write(samples * 2); w.Write(new byte[samples * 2]);
-                }
+                // The game's own menu sounds (silent placeholders), built into the test output.
+                BaseAudio.Initialize(new ContentManager(Game.Services, "Content"));
             }
         }
 
