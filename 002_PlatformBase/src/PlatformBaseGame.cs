@@ -13,7 +13,8 @@ namespace PlatformBase
         public PlatformBaseGame(EFps a_fps)
         {
             IsFixedTimeStep = true;
-            TargetElapsedTime = TimeSpan.FromSeconds(a_fps == EFps.FPS30 ? 1.0 / 30 : 1.0 / 60);
+            if (a_fps == EFps.FPS30)
+                TargetElapsedTime = TimeSpan.FromSeconds(1.0 / 30);
         }
 
         protected override void Initialize()

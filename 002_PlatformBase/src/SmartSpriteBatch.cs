@@ -17,8 +17,7 @@ namespace Base
     /// </summary>
     public enum EFps
     {
-        FPS30,
-        FPS60
+        FPS30
     }
 
     /// <summary>
