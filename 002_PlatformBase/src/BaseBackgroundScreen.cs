@@ -33,6 +33,15 @@ namespace Base
         }
 
         /// <summary>
+        /// A backdrop is meant to be covered: it passes false for coveredByOtherScreen, so it stays
+        /// drawn under the screens above it.
+        /// </summary>
+        public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
+        {
+            base.Update(gameTime, otherScreenHasFocus, false);
+        }
+
+        /// <summary>
         /// Draws the assembly's version with a shadow, into the open sprite batch.
         /// </summary>
         public void DrawVersionNumber(SmartSpriteBatch a_spriteBatch, Assembly a_assembly, Vector2 a_position,

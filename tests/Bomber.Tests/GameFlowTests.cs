@@ -366,7 +366,7 @@ namespace Bomber.Tests
 
             Press(Keys.Enter);
             WaitFor("EndingDemoMenuScreen", 300);
-            Assert.Contains(Screens, s => s is EndingDemoScreen);
+            Assert.Contains(Screens, s => s is EndingDemoScreen && s.ScreenState != ScreenState.Hidden);
         }
 
         [Fact]
@@ -382,9 +382,17 @@ namespace Bomber.Tests
             Assert.Same(level, WaitFor("GameplayScreen"));
             Assert.False(Time.IsPaused);
 
-            // Resume, Music, Save and Quit; quitting in a level costs its star.
+            // Resume, Buy the game (in the trial), Music, Save and Quit. The marketplace stand-in
+            // stays unpaid, so buying leaves the game in the trial and the pause menu open.
             Press(Keys.Escape);
-            WaitFor("PauseMenuScreen");
+            GameScreen pause = WaitFor("PauseMenuScreen");
+            Assert.Equal("Buy the game", ((MenuEntryText)Field<List<MenuEntry>>(pause, "m_menuEntries")[1]).Text);
+            Press(Keys.Down, Keys.Enter);
+            Frames(5);
+            Assert.Same(pause, WaitFor("PauseMenuScreen"));
+            Assert.True(GameStateManagementGame.IsTrialMode());
+
+            // Quitting in a level costs its star.
             Press(Keys.Down, Keys.Down, Keys.Enter);
             WaitFor("MessageBoxScreen");
             Press(Keys.Enter);
@@ -449,7 +457,7 @@ namespace Bomber.Tests
             Assert.True(Progress.Rewards.WarHero.MyBool);
             Press(Keys.Enter);
             WaitFor("EndingMenuScreen", 300);
-            Assert.Contains(Screens, s => s.GetType() == typeof(EndingScreen));
+            Assert.Contains(Screens, s => s.GetType() == typeof(EndingScreen) && s.ScreenState != ScreenState.Hidden);
         }
     }
 }
