@@ -129,11 +129,11 @@ namespace PlatformBase
 
         public void AddCollisionStruct(CollisionStruct a_collisionStruct)
         {
-            // BinarySearch only works on a sorted list, and Add appends without sorting, so the
-            // duplicate check depends on insertion order.
-            if (m_collisionStructList.BinarySearch(a_collisionStruct, a_collisionStruct) < 0)
+            // Inserting at the index BinarySearch gives keeps the list sorted for the next search.
+            int l_index = m_collisionStructList.BinarySearch(a_collisionStruct, a_collisionStruct);
+            if (l_index < 0)
             {
-                m_collisionStructList.Add(a_collisionStruct);
+                m_collisionStructList.Insert(~l_index, a_collisionStruct);
             }
         }
 

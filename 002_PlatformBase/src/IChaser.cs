@@ -105,9 +105,8 @@ namespace PlatformBase
 
             for (int i = 0; i < cacheLen; i++)
             {
-                // Total time grows by i*16 each step, not by 16, which only matters to updaters
-                // that read TotalGameTime.
-                totalGameTime += TimeSpan.FromMilliseconds(i*PositionCacheDeltaTimeMs);
+                // Total time is i*16 ms, the time of sample i's slot.
+                totalGameTime = TimeSpan.FromMilliseconds(i*PositionCacheDeltaTimeMs);
                 GameTime gameTime = new GameTime(totalGameTime, elapsedGameTime);
                 a_positionUpdater.Update(gameTime);
                 m_positionCache[i] = a_positionUpdater.GetPosition();

@@ -89,7 +89,7 @@ namespace PlatformBase
             if (newY < m_roofY)
             {
                 newY = m_roofY;
-                m_y = m_roofY - pos.Y - (float)m_yPending;
+                m_y = m_roofY - pos.Y;
                 m_s = 0.0;
                 m_yPending = 0.0;
                 OnReachRoof();
@@ -123,12 +123,11 @@ namespace PlatformBase
             }
             else
             {
-                // The impulse is consumed once but is applied in every fixed step of this frame's
-                // loop.
+                // The impulse is applied in every fixed step of this frame's loop, and consumed
+                // once a step has run; a frame with no step keeps it for the next frame.
                 if (m_impulseFactor != 0.0f)
                 {
                     impulse = m_impulseFactor * m_impulse;
-                    m_impulseFactor = 0.0f;
                     m_startCounter = 0.0;
                 }
                 m_nbMsAccumulator += gameTime.ElapsedGameTime.TotalMilliseconds;
@@ -137,6 +136,7 @@ namespace PlatformBase
                 while (m_nbMsAccumulator >= m_sNbMsPerFrameForPhysic)
                 {
                     ApplyPhysics(impulse, m_sConstantDeltaS);
+                    m_impulseFactor = 0.0f;
                     m_nbMsAccumulator -= m_sNbMsPerFrameForPhysic;
                 }
 

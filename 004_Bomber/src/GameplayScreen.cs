@@ -38,6 +38,7 @@ namespace Bomber
         RenderTarget2D m_renderTarget;
 
         List<Object> m_contentList = new List<Object>();
+        List<Texture2D> m_createdTextures = new List<Texture2D>();
 
         bool m_exitTrialAlreadyAsked = false;
 
@@ -153,6 +154,7 @@ namespace Bomber
             // Must match the 1280x720 game size used by every other level target.
             m_renderTarget = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720,
                 false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            m_createdTextures.AddRange(new Texture2D[] { l_landscapeTex, l_rockTex, l_cumulativeLevelTex, m_renderTarget });
         }
 
         public void TreatSubCockpitPixels(ContentManager a_content, ref Texture2D a_texToClean)
@@ -439,6 +441,8 @@ namespace Bomber
         /// </summary>
         public override void UnloadContent()
         {
+            foreach (Texture2D l_texture in m_createdTextures)
+                l_texture.Dispose();
         }
 
 
@@ -584,8 +588,6 @@ namespace Bomber
 
         public static bool WrongButtonIsPressed(GamePadState a_gamePadState)
         {
-            if (a_gamePadState.Buttons.X == ButtonState.Pressed) return true;
-            if (a_gamePadState.Buttons.Y == ButtonState.Pressed) return true;
             if (a_gamePadState.Buttons.A == ButtonState.Pressed) return true;
             if (a_gamePadState.Buttons.B == ButtonState.Pressed) return true;
             if (a_gamePadState.IsButtonDown(Buttons.LeftShoulder)) return true;

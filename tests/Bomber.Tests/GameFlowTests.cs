@@ -288,6 +288,17 @@ namespace Bomber.Tests
             Assert.Equal(new[] { "GameplayScreen" }, Screens.Select(s => s.GetType().Name));
             Assert.Equal(1, Progress.Level);
             Assert.Equal(new Vector2(176, 140), Field<GameplayParams>(level, "m_params").MyBomberParams.MyPosition);
+
+            // X and Y on the gamepad zoom; another button shows the controls.
+            foreach (Buttons button in new[] { Buttons.X, Buttons.Y, Buttons.A })
+            {
+                Assert.Same(level, Focused);
+                InputState pad = new InputState();
+                pad.CurrentGamePadStates[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, button);
+                On(() => Focused.HandleInput(pad));
+                Frames(1);
+            }
+            Assert.Equal("WrongButtonPressedScreen", Focused.GetType().Name);
         }
 
         [Fact]

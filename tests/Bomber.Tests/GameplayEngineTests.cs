@@ -209,8 +209,9 @@ namespace Bomber.Tests
         [Fact]
         public void VPhysicsFallsRisesOnImpulseAndStopsAtRoof()
         {
-            LinearPositionUpdaterVPhysics physics = new LinearPositionUpdaterVPhysics(new LinearPositionUpdaterVPhysicsParams(
+            Func<LinearPositionUpdaterVPhysics> make = () => new LinearPositionUpdaterVPhysics(new LinearPositionUpdaterVPhysicsParams(
                 new Vector2(0, 100), 0, new Vector2(0, 100), new Vector2(100, 100), true, 1.0f, 100f, -3000f, 0f, 0, 0, false, 50f));
+            LinearPositionUpdaterVPhysics physics = make();
             for (int i = 0; i < 10; i++)
             {
                 physics.Update(Frame(100));
@@ -228,6 +229,17 @@ namespace Bomber.Tests
                 Assert.True(physics.GetPosition().Y >= 50f);
             }
             Assert.Equal(50f, physics.GetPosition().Y);
+
+            // An impulse asked in a frame too short for a physics step is applied in the next one.
+            LinearPositionUpdaterVPhysics tapped = make(), untouched = make();
+            tapped.SetApplyImpulse(1.0f);
+            foreach (LinearPositionUpdaterVPhysics body in new[] { tapped, untouched })
+            {
+                body.Update(Frame(4));
+                body.Update(Frame(4));
+                body.Update(Frame(100));
+            }
+            Assert.True(tapped.GetPosition().Y < untouched.GetPosition().Y);
         }
 
         private class CountingExplosion : LinearTextureUpdater
