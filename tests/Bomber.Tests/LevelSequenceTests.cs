@@ -16,7 +16,7 @@ namespace Bomber.Tests
             DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "Bomber.sln")))
                 dir = dir.Parent;
-            return Path.Combine(dir.FullName, "004_Bomber", "Content");
+            return Path.Combine(dir.FullName, "Bomber", "Content");
         }
 
         static XElement[] Steps(string a_name)
