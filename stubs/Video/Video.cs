@@ -1,6 +1,6 @@
 // Stand-in for XNA 4.0's Microsoft.Xna.Framework.Media.Video and VideoPlayer, and the content
 // reader of a video. MonoGame DesktopGL declares Video and VideoPlayer but throws
-// NotImplementedException, so these are compiled into part 004 where they take precedence.
+// NotImplementedException, so these are compiled into Bomber where they take precedence.
 // The player plays nothing and gives no frame; Content/videos/trailer.xnb names VideoReader.
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

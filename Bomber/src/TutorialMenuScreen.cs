@@ -7,17 +7,6 @@ using System.Xml.Serialization;
 using BomberDataTypes;
 using Microsoft.Xna.Framework.GamerServices;
 
-/// <summary>
-/// Outcome of a mission; the results screen picks its title and which sections to draw from this
-/// value.
-/// </summary>
-public enum EMissionStatus
-{
-    Fail,
-    Success,
-    GameOver
-}
-
 namespace Bomber
 {
     /// <summary>
