@@ -103,8 +103,8 @@ namespace Bomber
 		private BombParams m_bombParams;
 
 		// offset variable (for collision debug)
-		private const int ms_offsetX = 0;
-		private const int ms_offsetY = 0;
+		private const int mc_offsetX = 0;
+		private const int mc_offsetY = 0;
 
 		// accessors
 		public BombManager CurrentBombManager

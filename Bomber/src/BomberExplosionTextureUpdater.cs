@@ -21,10 +21,10 @@ namespace Bomber
         Bomber m_bomber;
 
 
-        public BomberExplosionTextureUpdater(ContentManager content, string[] a_texNameList, int a_rate,
+        public BomberExplosionTextureUpdater(ContentManager content, string[] a_texNameList, int a_frameLengthMs,
                                             uint a_nbFrames,
                                             Drawable a_fx, Bomber a_bomber)
-            : base(content, a_texNameList, a_rate, a_nbFrames)
+            : base(content, a_texNameList, a_frameLengthMs, a_nbFrames)
         {
             m_fx = a_fx;
             m_bomber = a_bomber;

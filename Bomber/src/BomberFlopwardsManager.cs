@@ -32,7 +32,7 @@ namespace Bomber
         {
             // Sized for exactly the five RegisterReward calls below; adding a reward means growing
             // this array first.
-            ms_rewardsArray = new BaseRewardItem[5];
+            m_rewardsArray = new BaseRewardItem[5];
 
             m_msgBackground = a_content.Load<Texture2D>("textures/frontend/flopwardMsgBackground");
 
@@ -68,7 +68,7 @@ namespace Bomber
                                                         "Crash a bomber in the very first level", new Point(250, 155),
                                                          GamerProgression.ms_gamerProgression.Flopwards.Noob));
 
-            // Called last so the base sees the filled ms_rewardsArray and the loaded background.
+            // Called last so the base sees the filled m_rewardsArray and the loaded background.
             base.Initialize(a_screenManager, a_content);
 
         }

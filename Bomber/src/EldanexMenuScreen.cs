@@ -61,10 +61,10 @@ namespace Bomber
             platBGAnim.InterpolationType = Animation.Interpolation.EaseOut;
             platBGAnim.Play();
             // Create our menu entries.
-            MenuEntryIcon nextMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"),
+            MenuEntryIcon backMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"),
                                                             Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
-            nextMenuEntry.Selected += NextMenuEntrySelected;
-            MenuEntries.Add(nextMenuEntry);
+            backMenuEntry.Selected += BackMenuEntrySelected;
+            MenuEntries.Add(backMenuEntry);
             // The exception entry appears at load only if capture was already enabled.
             DisplayExceptionInfosScreenMenuEntry();
         }
@@ -81,7 +81,7 @@ namespace Bomber
             }
         }
 
-        void NextMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        void BackMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             ExitScreen();
 

@@ -135,7 +135,7 @@ namespace Bomber
 
             Color textColor = new Color(fade, fade, fade, fade);
 
-            Color textColorYelow = new Color(BomberDefaultColors.textYellow.R, BomberDefaultColors.textYellow.G, BomberDefaultColors.textYellow.B, fade);
+            Color textColorYellow = new Color(BomberDefaultColors.textYellow.R, BomberDefaultColors.textYellow.G, BomberDefaultColors.textYellow.B, fade);
             
             Color textColorGreen = new Color(BomberDefaultColors.textGreen.R, BomberDefaultColors.textGreen.G, BomberDefaultColors.textGreen.B, fade);
 
@@ -144,7 +144,7 @@ namespace Bomber
                 // The colour is built from the values before this frame's step. A channel may
                 // briefly go past 255 or below its bound for one frame before its step reverses;
                 // for example red 254 plus 7 gives 261, then the step turns to -7.
-                textColorYelow = new Color(colorRed, colorGreen, colorBlue, fade);
+                textColorYellow = new Color(colorRed, colorGreen, colorBlue, fade);
 
                 colorRed += colorRedIncr;
                 colorBlue += colorBlueIncr;
@@ -173,24 +173,24 @@ namespace Bomber
             {
                 spriteBatch.Draw(backgroundTexture, Vector2.Zero, null, textColor, 0.0f, Vector2.Zero, Vector2.One, SpriteEffects.None, 0.0f);
                 // The girl texture takes the animated tint and is mirrored horizontally.
-                spriteBatch.Draw(m_girlTex, new Vector2(750f, 0f), null, textColorYelow, 0.0f, Vector2.Zero, Vector2.One, SpriteEffects.FlipHorizontally, 0.0f);
+                spriteBatch.Draw(m_girlTex, new Vector2(750f, 0f), null, textColorYellow, 0.0f, Vector2.Zero, Vector2.One, SpriteEffects.FlipHorizontally, 0.0f);
 
-                spriteBatch.ScaledDrawString(m_font, m_title, new Vector2(180f, 110f), textColorYelow);
-                spriteBatch.ScaledDrawString(m_font, "You beat Bunker Buster!\nYour final rank is:", new Vector2(180f, 180f), textColorYelow,0f, Vector2.Zero, scl*0.6f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, m_title, new Vector2(180f, 110f), textColorYellow);
+                spriteBatch.ScaledDrawString(m_font, "You beat Bunker Buster!\nYour final rank is:", new Vector2(180f, 180f), textColorYellow,0f, Vector2.Zero, scl*0.6f, SpriteEffects.None, 0.0f);
                 m_rankDisplay.Draw(spriteBatch, new Vector2(180f,250f),1f,textColor);
 
-                spriteBatch.ScaledDrawString(m_font, "You dropped " + m_finalNbBombs + " bombs \nand used " + m_finalNbFuel + " gallons of fuel.", new Vector2(180f, 380f), textColorYelow, 0f, Vector2.Zero, scl * 0.6f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "You dropped " + m_finalNbBombs + " bombs \nand used " + m_finalNbFuel + " gallons of fuel.", new Vector2(180f, 380f), textColorYellow, 0f, Vector2.Zero, scl * 0.6f, SpriteEffects.None, 0.0f);
 
-                spriteBatch.ScaledDrawString(m_font, "Your score:", new Vector2(180f, 465f), textColorYelow,0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "Your score:", new Vector2(180f, 465f), textColorYellow,0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
                 // The pattern adds group separators and always shows at least one digit, so a
                 // score of 0 still prints "0".
-                spriteBatch.ScaledDrawString(m_font, m_currentScore.ToString("###,###,##0"), new Vector2(525f, 465f), textColorYelow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
-                spriteBatch.ScaledDrawString(m_font, "Rank multiplier:", new Vector2(180f, 500f), textColorYelow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, m_currentScore.ToString("###,###,##0"), new Vector2(525f, 465f), textColorYellow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "Rank multiplier:", new Vector2(180f, 500f), textColorYellow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
                 // Star count padded to two digits, e.g. 3 shows as "x 03".
-                spriteBatch.ScaledDrawString(m_font, "x " + GamerProgression.ms_gamerProgression.NbStars.ToString("00"), new Vector2(525f, 500f), textColorYelow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
-                spriteBatch.ScaledDrawString(m_font, "-----", new Vector2(525f, 523f), textColorYelow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
-                spriteBatch.ScaledDrawString(m_font, "Final score:", new Vector2(180f, 560f), textColorYelow, 0f, Vector2.Zero, scl * 1.2f, SpriteEffects.None, 0.0f);
-                spriteBatch.ScaledDrawString(m_font, m_finalScore.ToString("###,###,##0"), new Vector2(525f, 560f), textColorYelow, 0f, Vector2.Zero, scl * 1.2f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "x " + GamerProgression.ms_gamerProgression.NbStars.ToString("00"), new Vector2(525f, 500f), textColorYellow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "-----", new Vector2(525f, 523f), textColorYellow, 0f, Vector2.Zero, scl * 0.75f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, "Final score:", new Vector2(180f, 560f), textColorYellow, 0f, Vector2.Zero, scl * 1.2f, SpriteEffects.None, 0.0f);
+                spriteBatch.ScaledDrawString(m_font, m_finalScore.ToString("###,###,##0"), new Vector2(525f, 560f), textColorYellow, 0f, Vector2.Zero, scl * 1.2f, SpriteEffects.None, 0.0f);
             }
             // This is a separate check rather than an else, but the two statuses never overlap.
             if (m_gameStatus == EGameStatus.DemoOver)

@@ -13,7 +13,7 @@ namespace Bomber
     class FlopwardsMenuScreen : MenuScreen
     {
         Texture2D awardBackground;
-        MenuEntryIcon nextMenuEntry;
+        MenuEntryIcon backMenuEntry;
 
         public FlopwardsMenuScreen(IMenuEntriesLayouter a_layouter) : base(a_layouter)
         {
@@ -26,9 +26,9 @@ namespace Bomber
             base.LoadContent();
             awardBackground = Content.Load<Texture2D>("textures/backgrounds/flopwardsBG");
             // Create our menu entries.
-            nextMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"), Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
-            nextMenuEntry.Selected += BackMenuEntrySelected;
-            MenuEntries.Add(nextMenuEntry);
+            backMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"), Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
+            backMenuEntry.Selected += BackMenuEntrySelected;
+            MenuEntries.Add(backMenuEntry);
         }
 
         void BackMenuEntrySelected(object sender, PlayerIndexEventArgs e)

@@ -47,7 +47,7 @@ namespace Bomber
         Texture2D m_xBoxControlsTex;
         Vector2 m_xBoxControlsPos;
 
-        public static PlayerIndex m_PlayerIndex = PlayerIndex.One;
+        public static PlayerIndex ms_playerIndex = PlayerIndex.One;
         #endregion
 
         #region Initialization
@@ -58,7 +58,7 @@ namespace Bomber
         {
             m_params = a_params;
 
-            m_PlayerIndex = a_playerIndex;
+            ms_playerIndex = a_playerIndex;
             TransitionOnTime = TimeSpan.FromSeconds(1.5);
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
             Time.Reset();
@@ -166,9 +166,9 @@ namespace Bomber
 
             // These offsets trim each cockpit rectangle so only the part of the cockpit frame that
             // hides the level is cleared; a value of 0 clears the whole sprite area on that side.
-            int l_cockpitTopXOffset = 17;
+            int l_cockpitTopYOffset = 17;
             int l_cockpitRightXOffset = 31;
-            int l_cockpitBottomXOffset = 0;
+            int l_cockpitBottomYOffset = 0;
             int l_cockpitLeftXOffset = 31;
             // Works on a CPU copy of the texel data and writes it back with one SetData at the
             // end, so every Colorize call below changes only the array, not the texture.
@@ -178,7 +178,7 @@ namespace Bomber
                 (int)Level.ms_nearestBackgroundTopPosition.X,
                 (int)Level.ms_nearestBackgroundTopPosition.Y,
                 l_texCockpitTop.Width,
-                l_texCockpitTop.Height - l_cockpitTopXOffset);
+                l_texCockpitTop.Height - l_cockpitTopYOffset);
             // The right and left rectangles start or end 31 pixels into the sprite; for a
             // cockpit_right sprite placed at X = 1200, clearing starts at X = 1231.
             Rectangle l_cockpitRightRect = new Rectangle(
@@ -188,9 +188,9 @@ namespace Bomber
                 l_texCockpitRight.Height);
             Rectangle l_cockpitBottomRect = new Rectangle(
                 (int)Level.ms_nearestBackgroundBottomPosition.X,
-                (int)Level.ms_nearestBackgroundBottomPosition.Y + l_cockpitBottomXOffset,
+                (int)Level.ms_nearestBackgroundBottomPosition.Y + l_cockpitBottomYOffset,
                 l_texCockpitBottom.Width,
-                l_texCockpitBottom.Height - l_cockpitBottomXOffset);
+                l_texCockpitBottom.Height - l_cockpitBottomYOffset);
             Rectangle l_cockpitLeftRect = new Rectangle(
                 (int)Level.ms_nearestBackgroundLeftPosition.X,
                 (int)Level.ms_nearestBackgroundLeftPosition.Y,
@@ -220,15 +220,15 @@ namespace Bomber
                 a_texToClean.Width,
                 Color.Transparent
                 );
-            // Everything from Level.ms_invibleGroundHeight down to the bottom edge is painted
+            // Everything from Level.ms_invisibleGroundHeight down to the bottom edge is painted
             // opaque black, not transparent, so that strip shows as black wherever this texture is
             // drawn.
             Rectangle l_invisibleGroundRect = new Rectangle
                 (
                 0,
-                Level.ms_invibleGroundHeight,
+                Level.ms_invisibleGroundHeight,
                 a_texToClean.Width,
-                a_texToClean.Height - Level.ms_invibleGroundHeight
+                a_texToClean.Height - Level.ms_invisibleGroundHeight
                 );
             Colorize(
                 ref l_texColorArray,
@@ -491,9 +491,9 @@ namespace Bomber
             }
         }
 
-        private void EndLevel(EMissionStatus a_gameStatus)
+        private void EndLevel(EMissionStatus a_missionStatus)
         {
-            Sequencer.EnterEndMissionScreen(m_bomber, ScreenManager, a_gameStatus, ControllingPlayer.Value);
+            Sequencer.EnterEndMissionScreen(m_bomber, ScreenManager, a_missionStatus, ControllingPlayer.Value);
         }
 
         /// <summary>
@@ -609,7 +609,7 @@ namespace Bomber
         /// </summary>
         private void ComputeStaticFps(GameTime gameTime)
         {
-            double l_toDisplay;
+            double l_elapsedMs;
             if (StaticCounter == 0)
             {
                 StaticRefTime = gameTime.TotalGameTime.TotalMilliseconds;
@@ -618,8 +618,8 @@ namespace Bomber
             else
             {
                 StaticCounter++;
-                l_toDisplay = gameTime.TotalGameTime.TotalMilliseconds - StaticRefTime;
-                if (l_toDisplay > 1000)
+                l_elapsedMs = gameTime.TotalGameTime.TotalMilliseconds - StaticRefTime;
+                if (l_elapsedMs > 1000)
                 {
                     StaticFps = StaticCounter;
                     StaticCounter = 0;

@@ -17,10 +17,10 @@ namespace Bomber
 		public static void OnEnteringGame()
 		{
 			Serializer serializer = new Serializer();
-			object obj = serializer.Deserialize(typeof(BunkerBusterData), mc_dataFolder, mc_dataFile);
+			object loadedData = serializer.Deserialize(typeof(BunkerBusterData), mc_dataFolder, mc_dataFile);
 			// A null result (nothing saved yet) starts fresh data with default game and option
 			// values.
-			if(null == obj)
+			if(null == loadedData)
 			{
 				ms_gamerProgression = new BunkerBusterData();
 				ResetGameParams();
@@ -28,7 +28,7 @@ namespace Bomber
 			}
 			else
 			{
-				ms_gamerProgression = (BunkerBusterData)obj;
+				ms_gamerProgression = (BunkerBusterData)loadedData;
 			}
 		}
 

@@ -51,12 +51,12 @@ namespace Bomber
             m_demoRank = new RankDisplay(Content, 0);
 
             //prev button
-            MenuEntryIcon menuPlayEntryH = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"), Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
-            menuPlayEntryH.Selected += new EventHandler<PlayerIndexEventArgs>(NextMenuEntrySelected);
-            MenuEntries.Add(menuPlayEntryH);
+            MenuEntryIcon backMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Back"), Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
+            backMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(BackMenuEntrySelected);
+            MenuEntries.Add(backMenuEntry);
         }
 
-        void NextMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        void BackMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             ExitScreen();
         }

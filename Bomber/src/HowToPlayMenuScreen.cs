@@ -53,10 +53,10 @@ namespace Bomber
             // by update() rather than drawn all at once.
             appText1 = new AppearingString(text1, 85E-3f);
 
-            MenuEntryIcon menuEntryExit = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Next"),
+            MenuEntryIcon nextMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Next"),
                                                                         Content.Load<Texture2D>("textures/frontend/menuIconHalo"));
-            menuEntryExit.Selected += NextMenuEntrySelected;
-            MenuEntries.Add(menuEntryExit);
+            nextMenuEntry.Selected += NextMenuEntrySelected;
+            MenuEntries.Add(nextMenuEntry);
 
         }
 
@@ -84,9 +84,9 @@ namespace Bomber
             Rectangle   viewRect = new Rectangle(0, 0, viewPort.Width, viewPort.Height);
             // The transition alpha goes into every channel of the plain colour and into the alpha
             // of the yellow one, so the background, picture and text all fade together.
-            byte        colort2 = this.TransitionAlpha;
-            Color   normalColor = new Color(colort2, colort2, colort2, colort2);
-            Color   highlightColor = new Color(BomberDefaultColors.textYellow.R, BomberDefaultColors.textYellow.G, BomberDefaultColors.textYellow.B, colort2);
+            byte        fade = this.TransitionAlpha;
+            Color   normalColor = new Color(fade, fade, fade, fade);
+            Color   highlightColor = new Color(BomberDefaultColors.textYellow.R, BomberDefaultColors.textYellow.G, BomberDefaultColors.textYellow.B, fade);
   
             // The colours above use straight, not premultiplied, alpha, so the batch must use
             // NonPremultiplied blending for the fade to look right.

@@ -33,7 +33,7 @@ namespace Bomber
         public static Vector2        ms_buttonGasPosition = new Vector2(  0f, 500f);
         public static Vector2        ms_buttonBombPosition = new Vector2(1163f, 500f);
 
-        public static int            ms_invibleGroundHeight = 670;
+        public static int            ms_invisibleGroundHeight = 670;
 
         Vector2                     m_bombLeftPosition = new Vector2(545, 618);
         Vector2                     m_fuelLeftPosition = new Vector2(305, 618);
@@ -112,10 +112,10 @@ namespace Bomber
 	        Rock    rock1 = new Rock(content, a_rockTex, null, m_clusterSet);        
             NearDynamicObjects.Add(rock1);
 
-	        // This local shadows nothing and is not kept. The targets it adds are reached later
-	        // only through the shared cluster set.
-	        TargetManager   m_targetManager = new TargetManager(content, this, CurrentBomber, m_clusterSet);
-            m_targetManager.AddTargets(a_levelParams.TargetParamsList);
+	        // The manager is not kept. The targets it adds are reached later only through the
+	        // shared cluster set.
+	        TargetManager   targetManager = new TargetManager(content, this, CurrentBomber, m_clusterSet);
+            targetManager.AddTargets(a_levelParams.TargetParamsList);
 
             AddHostages(content, a_levelParams.HostageParamsList);
             AddObstacles(content, a_levelParams.ObstacleParamsList);

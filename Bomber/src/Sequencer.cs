@@ -16,7 +16,7 @@ namespace Bomber
     /// </summary>
     public static class Sequencer
     {
-        static ContentManager m_content;
+        static ContentManager ms_content;
         static ESequenceStatus ms_sequenceStatus;
         static BomberDataTypes.IGameStepParams [] ms_gameStepParams;
         static IGameStep [] ms_gameSteps;
@@ -25,7 +25,7 @@ namespace Bomber
 
         static public void Initialize(ContentManager a_content)
         {
-            m_content = a_content;
+            ms_content = a_content;
             // Always starts from the trial sequence; HandleStatus switches to the full one once
             // the game is unlocked.
             ms_sequenceStatus = ESequenceStatus.Trial;
@@ -36,9 +36,9 @@ namespace Bomber
         static public void LoadStoreSequence()
         {
             if (ms_sequenceStatus == ESequenceStatus.Game)
-                ms_gameStepParams = m_content.Load<BomberDataTypes.IGameStepParams[]>("xml/gameSequence");
+                ms_gameStepParams = ms_content.Load<BomberDataTypes.IGameStepParams[]>("xml/gameSequence");
             else
-                ms_gameStepParams = m_content.Load<BomberDataTypes.IGameStepParams[]>("xml/trialSequence");
+                ms_gameStepParams = ms_content.Load<BomberDataTypes.IGameStepParams[]>("xml/trialSequence");
 
             // Steps must be rebuilt whenever the parameters are reloaded, or the indexes would
             // point into the old sequence.
@@ -111,7 +111,7 @@ namespace Bomber
             // Resume is offered only when there is progress worth keeping: at least one star, not
             // already at victory, and not the untouched level 0 start.
             if (GamerProgression.ms_gamerProgression.NbStars >= 1 &&
-                !IsVistoryScreen(GamerProgression.ms_gamerProgression.Level) &&
+                !IsVictoryScreen(GamerProgression.ms_gamerProgression.Level) &&
                     !(GamerProgression.ms_gamerProgression.Level == 0 && GamerProgression.ms_gamerProgression.NbStars == BomberDataTypes.BunkerBusterData.ms_startNbStars))
             {
                 MessageBoxScreen confirmResumeGameMessageBox = new MessageBoxScreen("Continue with your saved game ?\n(cancel will start a new game)\n", "armyFONT", true);
@@ -193,24 +193,24 @@ namespace Bomber
         static private void AddHighscore(string name, ENetworkStatus a_networkStatus)
         {
             BomberSingleton.RewardsManager.NewScoreToEnter();
-            int bLevel = ConvertLevelToLow(GamerProgression.ms_gamerProgression.Level);
+            int displayedLevel = ConvertLevelToLow(GamerProgression.ms_gamerProgression.Level);
             int score = GamerProgression.ms_gamerProgression.Score.CurrentScore;
             int nbStars = GamerProgression.ms_gamerProgression.NbStars;
             // Highscores are recorded with the low, displayed level number rather than the step
             // index.
-            Highscore p_highscore=new Highscore(new DateTime(Timing.NowTicks), name, "", nbStars, score, bLevel, "");
-            Storage.Instance.AddHighscore(p_highscore, a_networkStatus);
+            Highscore highscore=new Highscore(new DateTime(Timing.NowTicks), name, "", nbStars, score, displayedLevel, "");
+            Storage.Instance.AddHighscore(highscore, a_networkStatus);
         }
 
         static public void End(ScreenManager a_screenManager, PlayerIndex a_controllingPlayer, EGameStatus a_gameStatus)
         {
-            IMenuEntriesLayouter mainMenuLayouter = new GridMenuLayouter(2, 150, 150, BomberLayoutPosition.NextPos);
+            IMenuEntriesLayouter endingMenuLayouter = new GridMenuLayouter(2, 150, 150, BomberLayoutPosition.NextPos);
 
             if (a_gameStatus != EGameStatus.DemoOver)
             {
-                MenuScreen mainMenu = new EndingMenuScreen(mainMenuLayouter);
+                MenuScreen endingMenu = new EndingMenuScreen(endingMenuLayouter);
                 EndingScreen endingScreen = new EndingScreen(a_gameStatus);
-                GameScreen[] loadingScreenList = { endingScreen, mainMenu };
+                GameScreen[] loadingScreenList = { endingScreen, endingMenu };
                 LoadingScreen.Load(a_screenManager, false, a_controllingPlayer, "", "armyFONT", loadingScreenList);
             }
             else
@@ -284,7 +284,7 @@ namespace Bomber
             return ms_gameSteps.Length - 2;
         }
 
-        static public bool IsVistoryScreen(int a_step)
+        static public bool IsVictoryScreen(int a_step)
         {
             // Any index past the end counts as victory, so finished progress is never offered for
             // resume.

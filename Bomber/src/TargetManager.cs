@@ -86,10 +86,10 @@ namespace Bomber
             // same sound.
             int randSeed = (int)(m_bomber.LocalPosition.X + m_bomber.LocalPosition.Y);
             System.Random r = new System.Random(randSeed);
-            int nbTarget = 12;
+            int lastFoxieSoundOffset = 12;
             // Picks one of 13 sounds, from foxie_allright up to foxie_allright+12, because Next's upper
             // bound is exclusive.
-            BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.foxie_allright + r.Next(nbTarget+1));
+            BomberAudio.Instance.PlaySoundEffect((int)ESoundEffect.foxie_allright + r.Next(lastFoxieSoundOffset+1));
 
             // Destroying the last target pauses time and starts the bomber's success fly-away.
             if (m_targetDictionnary.Count == 0)

@@ -23,9 +23,9 @@ namespace Bomber
 
         virtual public void Run(ScreenManager a_screenManager, PlayerIndex a_controllingPlayer)
         {
-            IMenuEntriesLayouter mainMenuLayouter = new GridMenuLayouter(2, 100, 100, BomberLayoutPosition.NextPos);
-            TutorialMenuScreen mainMenu = new TutorialMenuScreen(mainMenuLayouter, m_tutorialParams);
-            GameScreen[] loadingList = { mainMenu };
+            IMenuEntriesLayouter tutorialLayouter = new GridMenuLayouter(2, 100, 100, BomberLayoutPosition.NextPos);
+            TutorialMenuScreen tutorialMenu = new TutorialMenuScreen(tutorialLayouter, m_tutorialParams);
+            GameScreen[] loadingList = { tutorialMenu };
             // The load is not marked slow, so no loading message is shown.
             LoadingScreen.Load(a_screenManager, false, a_controllingPlayer, "", "armyFONT", loadingList);
         }

@@ -6,14 +6,14 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Base
 {
     /// <summary>
-    /// Rewards in slots: a subclass sizes ms_rewardsArray, loads m_msgBackground and registers
+    /// Rewards in slots: a subclass sizes m_rewardsArray, loads m_msgBackground and registers
     /// every slot before calling Initialize. Each manager has its own array.
     /// </summary>
     public class BaseRewardsManager
     {
         private const double mc_msgDurationMs = 3000;
 
-        protected BaseRewardItem[] ms_rewardsArray;
+        protected BaseRewardItem[] m_rewardsArray;
         protected Texture2D m_msgBackground;
 
         private ScreenManager m_screenManager;
@@ -26,7 +26,7 @@ namespace Base
         public virtual void Initialize(ScreenManager a_screenManager, ContentManager a_content)
         {
             m_screenManager = a_screenManager;
-            foreach (BaseRewardItem reward in ms_rewardsArray)
+            foreach (BaseRewardItem reward in m_rewardsArray)
             {
                 reward.m_texture = a_content.Load<Texture2D>(reward.m_texName);
             }
@@ -34,7 +34,7 @@ namespace Base
 
         public void RegisterReward(int a_index, BaseRewardItem a_reward)
         {
-            ms_rewardsArray[a_index] = a_reward;
+            m_rewardsArray[a_index] = a_reward;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Base
         /// </summary>
         public void ProcessReward(int a_index)
         {
-            BaseRewardItem reward = ms_rewardsArray[a_index];
+            BaseRewardItem reward = m_rewardsArray[a_index];
             if (reward.Process())
             {
                 m_messages.Enqueue(reward);
@@ -90,7 +90,7 @@ namespace Base
         {
             SmartSpriteBatch spriteBatch = m_screenManager.SpriteBatch;
             SpriteFont font = m_screenManager.Font;
-            foreach (BaseRewardItem reward in ms_rewardsArray)
+            foreach (BaseRewardItem reward in m_rewardsArray)
             {
                 Color color = reward.Unlocked ? Color.White : new Color(64, 64, 64);
                 Vector2 position = new Vector2(reward.m_iconPosition.X, reward.m_iconPosition.Y);

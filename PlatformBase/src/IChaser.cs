@@ -56,12 +56,12 @@ namespace PlatformBase
                 int deltaTms = gameTime.ElapsedGameTime.Milliseconds;
                 // A loop is detected when the integer cycle count changes, for example 990 → 1010
                 // with a 1000 ms cycle.
-                int divid0 = info.TimeMs / m_bakingTimeMs;
+                int loopsBefore = info.TimeMs / m_bakingTimeMs;
                 info.TimeMs += deltaTms;
-                int divid1 = info.TimeMs / m_bakingTimeMs;
+                int loopsAfter = info.TimeMs / m_bakingTimeMs;
 
                 // on appelle OnLoop si on repasse par 0
-                if (divid0 != divid1)
+                if (loopsBefore != loopsAfter)
                 {
                     OnLoop(ref info);
                     // Visibility is only applied at loop time, so an item keeps its state through
@@ -129,8 +129,8 @@ namespace PlatformBase
         {
             // Nearest lower sample with no interpolation; TimeMs is below m_bakingTimeMs after the
             // modulo, so the index stays in range.
-            int id0 = a_timeMs / PositionCacheDeltaTimeMs;
-            position = m_positionCache[id0];
+            int cacheIndex = a_timeMs / PositionCacheDeltaTimeMs;
+            position = m_positionCache[cacheIndex];
         }
     }
 }

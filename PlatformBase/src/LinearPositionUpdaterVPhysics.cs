@@ -219,8 +219,8 @@ namespace PlatformBase
                 }
             }
 
-            double deltaS = speed * deltaT;
-            Position = new Vector2(Position.X, Position.Y + (float)deltaS);
+            double deltaY = speed * deltaT;
+            Position = new Vector2(Position.X, Position.Y + (float)deltaY);
             m_s_prev = speed;
 
             return true;

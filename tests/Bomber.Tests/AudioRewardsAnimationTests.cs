@@ -15,7 +15,7 @@ namespace Bomber.Tests
         {
             public TestRewardsManager(params BaseRewardItem[] a_rewards)
             {
-                ms_rewardsArray = new BaseRewardItem[a_rewards.Length];
+                m_rewardsArray = new BaseRewardItem[a_rewards.Length];
                 for (int i = 0; i < a_rewards.Length; i++)
                 {
                     RegisterReward(i, a_rewards[i]);
