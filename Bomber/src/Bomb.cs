@@ -43,7 +43,7 @@ namespace Bomber
 				m_bombParams.NbFrames,
 				null,
 				null);
-			a_contentList.Add((System.Object)textureUpdater);
+			a_contentList.Add(textureUpdater);
 		}
 
         public override bool Update(GameTime gameTime)

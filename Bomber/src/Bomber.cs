@@ -172,7 +172,7 @@ namespace Bomber
             Movable explosion = new Movable(a_content, "textures/sprites/explosions/explo_plane01");
             BomberExplosionTextureUpdater explosionTextureUpdater =
                 new BomberExplosionTextureUpdater(a_content, m_bomberParams.ExplosionTexNameList, m_bomberParams.FrameLengthMs, m_bomberParams.NbFrames, explosion, this);
-            Vector2 offset = new Vector2(000f, 00f);
+            Vector2 offset = Vector2.Zero;
             TweakExplosion(explosion, explosionTextureUpdater, offset);
             return explosion;
         }

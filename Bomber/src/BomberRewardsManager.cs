@@ -104,13 +104,9 @@ namespace Bomber
 
         public void NewScoreToEnter()
         {
-            // The query is capped at the threshold, so at most 20 scores come back.
-            int nbScoresContained = mc_nbScoresToBeLeader;
-
-            Highscore[] highscoreList = null;
-
             // once the game is finished we have a Highscore just added, so we have to know how many highscores we have
-            highscoreList = Highscores2.Storage.Instance.QueryLocalHighscores(null, null, null, null, null, nbScoresContained);
+            // The query is capped at the threshold, so at most 20 scores come back.
+            Highscore[] highscoreList = Highscores2.Storage.Instance.QueryLocalHighscores(null, null, null, null, null, mc_nbScoresToBeLeader);
             // The check is threshold minus one, so it counts the scores already there before the
             // new entry is added; 19 stored scores means the new one makes 20.
             if (highscoreList.Length == mc_nbScoresToBeLeader - 1)

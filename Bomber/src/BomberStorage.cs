@@ -38,7 +38,7 @@ namespace Bomber
                 {		                           	
                     // With 34 names, the first entry gets 34 * 5000 = 170000 and (int)(34 * 0.15)
                     // + 1 = 6, and the last gets 5000 and (int)(0.15) + 1 = 1.
-                    highscore = new Highscore(date, names[i], "", 0, (int)((names.Length - i) * 5000), (int)((names.Length - i) * 0.15f) + 1, "");
+                    highscore = new Highscore(date, names[i], "", 0, (names.Length - i) * 5000, (int)((names.Length - i) * 0.15f) + 1, "");
                     onlineHighscores.Add(highscore);
                 }
             }

@@ -267,8 +267,7 @@ namespace Bomber
 
         public Texture2D BuildBackgroundTex(string a_backgroundTexName, GraphicsDevice a_graphicsDevice, ContentManager a_content)
         {
-            Texture2D l_texture = Content.Load<Texture2D>(a_backgroundTexName);
-            return l_texture;
+            return Content.Load<Texture2D>(a_backgroundTexName);
         }
 
         /// <summary>
@@ -390,8 +389,7 @@ namespace Bomber
             // The millisecond of the current second (0 to 999) is used as the generator index, so
             // the landscape changes from run to run.
             int l_index = DateTime.Now.Millisecond;
-            LandscapeGenerator l_generator = new LandscapeGenerator(l_texList, l_index, ScreenManager.GraphicsDevice);
-            return l_generator;
+            return new LandscapeGenerator(l_texList, l_index, ScreenManager.GraphicsDevice);
         }
 
         /// <summary>
@@ -403,8 +401,7 @@ namespace Bomber
             if (a_params is BomberTextureUpdaterParams)
             {
                 BomberTextureUpdaterParams l_params = a_params as BomberTextureUpdaterParams;
-                BomberTextureUpdater l_textureUpdater = new BomberTextureUpdater(content, a_bomber, l_params);
-                return l_textureUpdater;
+                return new BomberTextureUpdater(content, a_bomber, l_params);
             }
             return null;
         }
@@ -418,20 +415,17 @@ namespace Bomber
             if (a_params is LinearPositionUpdaterVPhysicsParams)
             {
                 LinearPositionUpdaterVPhysicsParams l_params = a_params as LinearPositionUpdaterVPhysicsParams;
-                LinearPositionUpdaterVPhysicsBomber l_positionUpdater = new LinearPositionUpdaterVPhysicsBomber(l_params, a_bomber);
-                return l_positionUpdater;
+                return new LinearPositionUpdaterVPhysicsBomber(l_params, a_bomber);
             }
             else if (a_params is LinearPositionUpdaterDecreaseBomberParams)
             {
                 LinearPositionUpdaterDecreaseBomberParams l_params = a_params as LinearPositionUpdaterDecreaseBomberParams;
-                LinearPositionUpdaterDecreaseBomber l_positionUpdater = new LinearPositionUpdaterDecreaseBomber(l_params, a_bomber);
-                return l_positionUpdater;
+                return new LinearPositionUpdaterDecreaseBomber(l_params, a_bomber);
             }
             else if (a_params is SinusoidalPositionUpdaterBomberParams)
             {
                 SinusoidalPositionUpdaterBomberParams l_params = a_params as SinusoidalPositionUpdaterBomberParams;
-                SinusoidalPositionUpdaterBomber l_positionUpdater = new SinusoidalPositionUpdaterBomber(l_params, a_bomber);
-                return l_positionUpdater;
+                return new SinusoidalPositionUpdaterBomber(l_params, a_bomber);
             }
             return null;
         }

@@ -109,7 +109,6 @@ namespace Bomber
             // hostage01Tex and hostage02Tex share this origin, so avoid02 must be the same size as
             // avoid01 to stay centred.
             Vector2 origin = new Vector2(hostage01Tex.Width / 2, hostage01Tex.Height / 2);
-            Vector2 origin2 = new Vector2(PictureTex.Width / 2, PictureTex.Height / 2);
 
             Rectangle windowSpriteRectangle = new Rectangle();
             a_displayWindow.TransformSpriteRectangle(OffsetedSpriteRectangle, out windowSpriteRectangle, false);

@@ -49,9 +49,9 @@ namespace Bomber
             text1 += "otherwise gravity pulls the bomber down.\n\n";
             text1 += "RIGHT TRIGGER drops BOMBS.\n\n";
 
-            // 85E-3f is 0.085. It is passed with the full text, so the text is revealed over time
-            // by update() rather than drawn all at once.
-            appText1 = new AppearingString(text1, 85E-3f);
+            // The full text is passed, so it is revealed over time by update() rather than drawn
+            // all at once.
+            appText1 = new AppearingString(text1, 0.085f);
 
             MenuEntryIcon nextMenuEntry = new MenuEntryIcon(Content.Load<Texture2D>("textures/frontend/menuIcon_Next"),
                                                                         Content.Load<Texture2D>("textures/frontend/menuIconHalo"));

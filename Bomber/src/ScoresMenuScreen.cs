@@ -30,14 +30,12 @@ namespace Bomber
 
         private void localHighScoreMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            IMenuEntriesLayouter mainMenuLayouter = new GridMenuLayouter(2, 100, 100, BomberLayoutPosition.NextPos);
             // The screen is owned by the selecting player so only that player controls it.
             ScreenManager.AddScreen(new HighScoreScreen(e.PlayerIndex, EScoreMode.LocalScores), e.PlayerIndex);
         }
 
         private void onlineHighScoreMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            IMenuEntriesLayouter mainMenuLayouter = new GridMenuLayouter(2, 100, 100, BomberLayoutPosition.NextPos);
             ScreenManager.AddScreen(new HighScoreScreen(e.PlayerIndex, EScoreMode.OnlineScores), e.PlayerIndex);
         }
     }

@@ -62,7 +62,6 @@ namespace Bomber
 				return;
 
 			Vector2 target01texOrigin = new Vector2(target01Tex.Width*0.5f, target01Tex.Height*0.5f);
-            Vector2 picOg = new Vector2(PictureTex.Width * 0.5f, PictureTex.Height * 0.5f);
             Rectangle destination;
             a_displayWindow.TransformSpriteRectangle(OffsetedSpriteRectangle, out destination, false);
 

@@ -94,8 +94,7 @@ namespace PlatformBase
                 m_yPending = 0.0;
                 OnReachRoof();
             }
-            Vector2 result = new Vector2(pos.X, newY);
-            return result;
+            return new Vector2(pos.X, newY);
         }
 
         virtual public void OnReachRoof()
@@ -201,8 +200,7 @@ namespace PlatformBase
                 }
                 else
                 {
-                    double impulse = m_impulse;
-                    speed = m_s_prev + impulse * deltaT;
+                    speed = m_s_prev + m_impulse * deltaT;
                 }
                 m_impulseFactor = 0.0f;
             }
@@ -214,8 +212,7 @@ namespace PlatformBase
                 }
                 else
                 {
-                    double gravity = m_gravity;
-                    speed = m_s_prev + gravity * deltaT;
+                    speed = m_s_prev + m_gravity * deltaT;
                 }
             }
 

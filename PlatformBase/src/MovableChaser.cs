@@ -31,9 +31,7 @@ namespace PlatformBase
 
         public override Movable AllocateItem()
         {
-            Movable movable = new Movable(m_content, m_pictureName);
-
-            return movable;
+            return new Movable(m_content, m_pictureName);
         }
     }
 }
