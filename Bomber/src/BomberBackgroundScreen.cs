@@ -30,7 +30,7 @@ namespace Bomber
 		List<AnimationFloat> bombAnimList = new List<AnimationFloat>();
 
 		// background center
-		Vector2 backgroundCenter = new Vector2(640f, 360f);
+		Vector2 backgroundCenter = new Vector2(Constants.ms_virtualResolutionWidth / 2, Constants.ms_virtualResolutionHeight / 2);
 		// star
 		Vector2 starPosition = new Vector2(270f, 370f);
 		Vector2 starOrigin = new Vector2(256f, 256f);

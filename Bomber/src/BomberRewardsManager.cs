@@ -24,7 +24,7 @@ namespace Bomber
 
 
             // The array size must cover every ERewardStatus value passed to RegisterReward below.
-            m_rewardsArray = new BaseRewardItem[6];
+            m_rewardsArray = new BaseRewardItem[(int)ERewardStatus.Count];
             m_msgBackground = a_content.Load<Texture2D>("textures/frontend/rewardMsgBackground");
 
             // fill rewards map

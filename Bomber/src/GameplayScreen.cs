@@ -74,7 +74,7 @@ namespace Bomber
 
             // XNA scales by height: a viewport 720 high gives a ratio of 1.0, and a viewport 1080
             // high gives 1.5 against the fixed 1280x720 game area.
-            float[] ratio = { (float)ScreenManager.GraphicsDevice.Viewport.Height / (float)720 };
+            float[] ratio = { (float)ScreenManager.GraphicsDevice.Viewport.Height / Constants.ms_virtualResolutionHeight };
 
             gameScreenDisplay = new DisplayWindow(
                 ScreenManager.GraphicsDevice.Viewport,
@@ -83,8 +83,8 @@ namespace Bomber
                 0,
                 new Point(ScreenManager.GraphicsDevice.Viewport.Width, ScreenManager.GraphicsDevice.Viewport.Height),
                 new Point(0, 0),
-                1280, 
-                720,
+                Constants.ms_virtualResolutionWidth,
+                Constants.ms_virtualResolutionHeight,
                 .85f, .95f);
 
             BomberParams l_bomberParams = m_params.MyBomberParams;
@@ -143,7 +143,7 @@ namespace Bomber
             m_xBoxControlsTex = Content.Load<Texture2D>("textures/frontend/controls_xbox");
             // Centres the controls image on the 1280x720 game area; a 400x200 texture would be
             // placed at (440, 260).
-            m_xBoxControlsPos = new Vector2(640 - m_xBoxControlsTex.Width / 2, 360 - m_xBoxControlsTex.Height / 2);
+            m_xBoxControlsPos = new Vector2(Constants.ms_virtualResolutionWidth / 2 - m_xBoxControlsTex.Width / 2, Constants.ms_virtualResolutionHeight / 2 - m_xBoxControlsTex.Height / 2);
 
 
             // once the load has finished, we use ResetElapsedTime to tell the game's
@@ -152,7 +152,7 @@ namespace Bomber
             ScreenManager.Game.ResetElapsedTime();
 
             // Must match the 1280x720 game size used by every other level target.
-            m_renderTarget = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720,
+            m_renderTarget = new RenderTarget2D(ScreenManager.GraphicsDevice, Constants.ms_virtualResolutionWidth, Constants.ms_virtualResolutionHeight,
                 false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
             m_createdTextures.AddRange(new Texture2D[] { l_landscapeTex, l_rockTex, l_cumulativeLevelTex, m_renderTarget });
         }
@@ -279,8 +279,8 @@ namespace Bomber
         {
             RenderTarget2D l_landscapeTex = new RenderTarget2D(
                 a_graphicsDevice,
-                1280,
-                720,
+                Constants.ms_virtualResolutionWidth,
+                Constants.ms_virtualResolutionHeight,
                 false,
                 SurfaceFormat.Color,
                 DepthFormat.None,
@@ -343,8 +343,8 @@ namespace Bomber
         {
             RenderTarget2D l_levelTex = new RenderTarget2D(
                 a_graphicsDevice,
-                1280,
-                720,
+                Constants.ms_virtualResolutionWidth,
+                Constants.ms_virtualResolutionHeight,
                 false,
                 SurfaceFormat.Color,
                 DepthFormat.None,
@@ -546,7 +546,7 @@ namespace Bomber
                 // on the middle of the 1280x720 area.
                 if (gameScreenDisplay.ZoomValues[gameScreenDisplay.ZoomIndex] >= 1)
                     gameScreenDisplay.AutoCenter(new Vector2(m_bomber.WorldPosition.X, m_bomber.WorldPosition.Y));
-                else gameScreenDisplay.AutoCenter(new Vector2(640, 360));
+                else gameScreenDisplay.AutoCenter(new Vector2(Constants.ms_virtualResolutionWidth / 2, Constants.ms_virtualResolutionHeight / 2));
 
                 // Once the gas is neutralized, it stays off until the left trigger is released.
                 if (m_bomber.GasButtonNeutralized && !gamePadState.IsButtonDown(Buttons.LeftTrigger))

@@ -38,8 +38,8 @@ namespace Bomber
             m_elementsList = a_listOfLandscapeElements;
             m_seed = a_seed;
 
-            m_landscapeTex = new Texture2D(a_graphicsDevice, 1280, 720);
-            m_landscapeColTex = new Texture2D(a_graphicsDevice, 1280, 720);
+            m_landscapeTex = new Texture2D(a_graphicsDevice, Base.Constants.ms_virtualResolutionWidth, Base.Constants.ms_virtualResolutionHeight);
+            m_landscapeColTex = new Texture2D(a_graphicsDevice, Base.Constants.ms_virtualResolutionWidth, Base.Constants.ms_virtualResolutionHeight);
 
             GenerateRandomLandscape();
         }

@@ -69,7 +69,7 @@ namespace Bomber
 				// For ranks above zero, e.g. 12 stars: rank 2, (12-1) % 10 = 1, the two-star
 				// texture. Works for ranks 1 and 2, but for higher ranks the modulo can exceed the
 				// five star textures.
-				starIndex = (m_nbStars -1) % (getRankTextureIndex() * 5);
+				starIndex = (m_nbStars -1) % (getRankTextureIndex() * ms_nbStarsByRank);
 			}
 			return starIndex;
 		}
@@ -87,7 +87,7 @@ namespace Bomber
 			ERank rank;
 			int nbStarForRank;
 			// (nbStars - 1) >= 0, so division is an integer division
-			nbStarForRank = (a_nbStars - 1)/5;
+			nbStarForRank = (a_nbStars - 1)/ms_nbStarsByRank;
 
 			rank = ((ERank)(nbStarForRank));
 

@@ -22,8 +22,8 @@ namespace Bomber
         Base.AppearingString appTitle;
         Base.AppearingString appString1;
         Base.AppearingString appString2;
-        private Color textColor = new Color(226, 201, 57);
-        private Color text2Color = new Color(57, 226, 69);
+        private Color textColor = BomberDefaultColors.textYellow;
+        private Color text2Color = BomberDefaultColors.textGreen;
 
         Microsoft.Xna.Framework.Graphics.SpriteFont tutoFont;
 
