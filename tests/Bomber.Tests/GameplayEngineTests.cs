@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Bomber.Tests
 {
-    /// <summary>Part 002's gameplay engine; textures come from GraphicsFixture (xvfb-run).</summary>
+    /// <summary>The engine's gameplay parts (PlatformBase); textures come from GraphicsFixture (xvfb-run).</summary>
     public class GameplayEngineTests
     {
         private static readonly Color Ground = new Color(120, 90, 60);
